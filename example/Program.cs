@@ -1,7 +1,8 @@
 using System;
 using PokemonTTRPG_Lib;
 
-// A caller of the library: one attack, the teams saved and loaded back, and the settings.
+// A caller of the library: one attack, the teams saved and loaded back, the settings, and the
+// version check; "update" as argument starts the self-update, which discards edits to tracked files.
 var attacker = new Pokemon("Pikachu", 35, 90, 55, 50, 40, 50);
 var defender = new Pokemon("Onix", 35, 70, 45, 30, 160, 45);
 var move = new Move(damageBase: 6, effectiveness: 1.5, specialAttack: true, stabBonus: true, critical: false);
@@ -23,3 +24,11 @@ foreach (var (team, pokemon) in new[] { ("Attacking", loaded.AttackingPokemon), 
 
 var config = new AppConfig();
 Console.WriteLine($"LoadConfig: {config.LoadConfig()}, MessageBoxOnParseFail: {config.MessageBoxOnParseFail}");
+
+Console.WriteLine($"IsGitInstalled: {VersionChecker.IsGitInstalled()}");
+Console.WriteLine($"IsLatestVersion: {VersionChecker.IsLatestVersion()}");
+if (args.Length > 0 && args[0] == "update")
+{
+    VersionChecker.Update();
+    Console.WriteLine("Update started");
+}

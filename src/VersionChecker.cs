@@ -47,7 +47,7 @@ namespace PokemonTTRPG_Lib
                 Directory.CreateDirectory(GitDir);
             }
 
-            RunCommand($"git rev-parse head > \"{GitDir}\\CurrentVersion.txt\"", closeOnComplete: true, runHidden: true, runAsAdmin: false, waitForComplete: true); 
+            RunCommand($"git rev-parse HEAD > \"{GitDir}\\CurrentVersion.txt\"", closeOnComplete: true, runHidden: true, runAsAdmin: false, waitForComplete: true); 
             string ret = File.ReadAllLines(GitDir + "\\CurrentVersion.txt")[0];
 
             // The remote must be fetched before reading main@{upstream}, or the comparison uses
