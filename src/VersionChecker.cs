@@ -48,7 +48,7 @@ namespace PokemonTTRPG_Lib
             }
 
             RunCommand($"git rev-parse HEAD > \"{GitDir}\\CurrentVersion.txt\"", closeOnComplete: true, runHidden: true, runAsAdmin: false, waitForComplete: true); 
-            string ret = File.ReadAllLines(GitDir + "\\CurrentVersion.txt")[0];
+            string ret = File.ReadAllLines(GitDir + "\\CurrentVersion.txt").FirstOrDefault();
 
             // The remote must be fetched before reading main@{upstream}, or the comparison uses
             // the stale local copy of the remote branch.
@@ -56,9 +56,9 @@ namespace PokemonTTRPG_Lib
 
             // The doubled braces in the interpolated string produce a literal main@{upstream}.
             RunCommand($"git rev-parse main@{{upstream}} > \"{GitDir}\\LatestVersion.txt\"", runHidden: true, waitForComplete: true, runAsAdmin: false);
-            string latestVersion = File.ReadAllLines(GitDir + "\\LatestVersion.txt")[0];
+            string latestVersion = File.ReadAllLines(GitDir + "\\LatestVersion.txt").FirstOrDefault();
 
-            return latestVersion == ret;
+            return latestVersion != null && latestVersion == ret;
         }
 
         public static void Update()
@@ -88,7 +88,7 @@ namespace PokemonTTRPG_Lib
 
         public static void RunCommand(string command, bool runHidden, bool runAsAdmin = false, bool closeOnComplete = true, bool waitForComplete = false, string directory = "")
         {
-            Process proc = new Process();
+            using Process proc = new Process();
             ProcessStartInfo startInfo = new ProcessStartInfo();
             startInfo.FileName = "cmd.exe";
             if (closeOnComplete)
@@ -144,7 +144,7 @@ namespace PokemonTTRPG_Lib
         {
             ProcessStartInfo startInfo = new ProcessStartInfo(process);
             startInfo.UseShellExecute = true;
-            Process.Start(startInfo);
+            Process.Start(startInfo)?.Dispose();
         }
     }
 }

@@ -68,8 +68,10 @@ namespace PokemonTTRPG_Lib.Tests
         }
 
         [Fact]
-        public void IsLatestVersion_FalseOnceTheRemoteMovesOn()
+        public void IsLatestVersion_FalseOutsideACloneAndOnceTheRemoteMovesOn()
         {
+            Assert.False(VersionChecker.IsLatestVersion());
+
             CloneRemote();
             Assert.True(VersionChecker.IsLatestVersion());
 
