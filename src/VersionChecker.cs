@@ -25,9 +25,9 @@ namespace PokemonTTRPG_Lib
 
             try
             {
-                string ret = File.ReadAllLines(GitDir + "\\GitVersion.txt")[0];
+                string gitVersion = File.ReadAllLines(GitDir + "\\GitVersion.txt")[0];
                     
-                if (ret.ToLower().Contains("not recognized"))
+                if (gitVersion.ToLower().Contains("not recognized"))
                 {
                     return false;
                 }
@@ -48,7 +48,7 @@ namespace PokemonTTRPG_Lib
             }
 
             RunCommand($"git rev-parse HEAD > \"{GitDir}\\CurrentVersion.txt\"", closeOnComplete: true, runHidden: true, runAsAdmin: false, waitForComplete: true); 
-            string ret = File.ReadAllLines(GitDir + "\\CurrentVersion.txt").FirstOrDefault();
+            string currentVersion = File.ReadAllLines(GitDir + "\\CurrentVersion.txt").FirstOrDefault();
 
             // The remote must be fetched before reading main@{upstream}, or the comparison uses
             // the stale local copy of the remote branch.
@@ -58,7 +58,7 @@ namespace PokemonTTRPG_Lib
             RunCommand($"git rev-parse main@{{upstream}} > \"{GitDir}\\LatestVersion.txt\"", runHidden: true, waitForComplete: true, runAsAdmin: false);
             string latestVersion = File.ReadAllLines(GitDir + "\\LatestVersion.txt").FirstOrDefault();
 
-            return latestVersion != null && latestVersion == ret;
+            return latestVersion != null && latestVersion == currentVersion;
         }
 
         public static void Update()
